@@ -121,7 +121,7 @@ namespace DrawingControlFinal
 			// The mouse counts as on an edge when it is within one pixel of a half size, e.g.
 			// width 20 accepts X of 9, 10 or 11.
 			bool mouseOverHorizontal = Math.Abs(X-mSize.Width/2) < 2 && Y <= mSize.Height/2;
-			bool mouseOverVertical = Math.Abs(Y-mSize.Height/2) < 2 && X <= mSize.Height/2;
+			bool mouseOverVertical = Math.Abs(Y-mSize.Height/2) < 2 && X <= mSize.Width/2;
 			bool mouseOverEdge = mouseOverHorizontal || mouseOverVertical;
 			// Horizontal hits take priority, so at a corner the edge reported is left or right.
 			if (mouseOverEdge && mouseOverHorizontal)
@@ -181,10 +181,20 @@ namespace DrawingControlFinal
 		}
 		
 		/// <summary>
-		/// Empty by default, so shapes that do not override it draw no selection mark.
+		/// Outlines the shape's bounds (the box Contains uses) in SelectionBoxColor and marks the
+		/// middle of each edge that Resize drags with a small square filled with the given brush.
 		/// </summary>
 		public virtual void PaintSelection(System.Drawing.Graphics g, System.Drawing.SolidBrush brush)
 		{
+			System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(mCenter.X-mSize.Width/2, mCenter.Y-mSize.Height/2, mSize.Width, mSize.Height);
+			System.Drawing.Pen pen = new System.Drawing.Pen(mSelectionBoxColor);
+			g.DrawRectangle(pen, bounds);
+			pen.Dispose();
+			int mark = 3;
+			g.FillRectangle(brush, mCenter.X-mark, bounds.Top-mark, mark*2, mark*2);
+			g.FillRectangle(brush, mCenter.X-mark, bounds.Bottom-mark, mark*2, mark*2);
+			g.FillRectangle(brush, bounds.Left-mark, mCenter.Y-mark, mark*2, mark*2);
+			g.FillRectangle(brush, bounds.Right-mark, mCenter.Y-mark, mark*2, mark*2);
 		}
 	}
 }

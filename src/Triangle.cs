@@ -61,9 +61,7 @@ namespace DrawingControlFinal
 			// two nulls also compare equal, so a point straight above or below the apex matches.
 			bool mouseOverHorizontal = (Y <= mSize.Height/2) && (getSlope(location, top) == getSlope(top, botLeft)
 				|| getSlope(location, top) == getSlope(top, botRight));  
-			// Uses the height for the X limit as the default test does, so wide triangles accept
-			// fewer bottom points.
-			bool mouseOverVertical = Math.Abs(Y-mSize.Height/2) < 2 && X <= mSize.Height/2;
+			bool mouseOverVertical = Math.Abs(Y-mSize.Height/2) < 2 && X <= mSize.Width/2;
 			bool mouseOverEdge = mouseOverHorizontal || mouseOverVertical;
 			if (mouseOverEdge && mouseOverHorizontal)
 			{
