@@ -569,6 +569,10 @@ namespace DrawingControlFinal
 
 		private void pictureBox1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			if (shapeTools.Count == 0)
+			{
+				return;
+			}
 			ShapeTool drawingTool = shapeTools[activeShapeTool];
 			if (drawingTool.ShapeType == typeof(Line) && selectedShape == null && e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
