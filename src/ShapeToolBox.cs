@@ -56,8 +56,7 @@ namespace DrawingControlFinal
 		}
 		public void CopyTo(System.Array inList, int index)
 		{
-			// The cast throws InvalidCastException unless the array is really a ShapeTool[].
-			list.CopyTo((ShapeTool[])inList, index);
+			((System.Collections.ICollection)list).CopyTo(inList, index);
 		}
 		// ### Syncronization Properties and Method for ICollection
 		public object SyncRoot
