@@ -791,6 +791,7 @@ namespace DrawingControlFinal
 			try
 			{
 				System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+				formatter.Binder = new ShapeDataBinder();
 				bool jpegData = false;
 				int offset = 0;
 				if (shapeData[0] == 'v' && shapeData[1] == '0' && shapeData[2] == '1' && shapeData[3] == 'v')

@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -194,6 +195,13 @@ public class ControlTests
 		File.Delete(file);
 	}
 
+	// A shape type that no drawing tool makes, so stored drawing data never holds it.
+	[Serializable]
+	class Foreign : Circle
+	{
+		public Foreign() : base(Color.Red, new Point(5, 5), new Size(4, 4)) { }
+	}
+
 	[Fact]
 	public void SerializedDrawingRestoresShapesWallPaperAndTools()
 	{
@@ -213,6 +221,10 @@ public class ControlTests
 
 		ShapeList shown = Host.Shapes(target);
 		target.DeserializeShapes(target.SerializeShapes());
+		Assert.Same(shown, Host.Shapes(target));
+
+		Host.Shapes(source).Add(new Foreign());
+		Assert.Throws<SerializationException>(() => target.DeserializeShapes(source.SerializeShapes()));
 		Assert.Same(shown, Host.Shapes(target));
 	}
 
