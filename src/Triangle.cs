@@ -19,9 +19,7 @@ namespace DrawingControlFinal
 			}
 			else
 			{
-				// Integer division truncates the slope, e.g. a rise of 3 over a run of 2 gives 1,
-				// so different lines can compare equal.
-				return ((a.Y-b.Y)/(a.X-b.X));
+				return ((double)(a.Y-b.Y)/(a.X-b.X));
 			}
 		}
 		public override void Paint(System.Drawing.Graphics g)

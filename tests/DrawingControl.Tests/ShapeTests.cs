@@ -108,6 +108,16 @@ public class ShapeTests
 	}
 
 	[Fact]
+	public void TriangleSidesMatchPointsOnTheirSlopeOnly()
+	{
+		ShapeEdge edge;
+		Triangle triangle = new Triangle(Color.Red, new Point(100, 100), new Size(40, 30));
+		Assert.True(triangle.MouseOverEdge(98, 88, out edge));
+		Assert.Equal(ShapeEdge.left, edge);
+		Assert.False(triangle.MouseOverEdge(71, 114, out edge));
+	}
+
+	[Fact]
 	public void SelectedShapeShowsItsBoundsAndEdgeMarks()
 	{
 		Circle circle = new Circle(Color.Red, Centre, Box);
