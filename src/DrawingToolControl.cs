@@ -711,6 +711,10 @@ namespace DrawingControlFinal
 		// Takes an image and returns its binary data as a JPEG.
 		private byte[] GetJPEG(Image image)
 		{
+			if (image == null)
+			{
+				return new byte[] { };
+			}
 			ImageFormat imageFormat = System.Drawing.Imaging.ImageFormat.Jpeg;
 			using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
 			{
@@ -751,12 +755,21 @@ namespace DrawingControlFinal
 			return null;
 		}
 
+		// Empty data stands for no image, or for one that could not be saved.
 		private Image GetJPEG(byte[] data)
 		{
+			if (data.Length == 0)
+			{
+				return null;
+			}
 			MemoryStream ms = new MemoryStream(data);
 			try
 			{
-				return Image.FromStream(ms);
+				// A copy, as an image read from a stream needs the stream for as long as it is used.
+				using (Image image = Image.FromStream(ms))
+				{
+					return new Bitmap(image);
+				}
 			}
 			finally
 			{
@@ -908,7 +921,10 @@ namespace DrawingControlFinal
 			surface.CompositingQuality = CompositingQuality.HighSpeed;
 			surface.SmoothingMode = SmoothingMode.HighSpeed;
 			//draw image
-			surface.DrawImage(pictureBox1.Image, 0, 0, boxWidth, boxHeight);
+			if (pictureBox1.Image != null)
+			{
+				surface.DrawImage(pictureBox1.Image, 0, 0, boxWidth, boxHeight);
+			}
 
 			//draw shapes
 			for (int shapeIndex = 0; shapeIndex < shapes.Count; shapeIndex++)
@@ -933,8 +949,9 @@ namespace DrawingControlFinal
 		public void DeserializeImage(byte[] image)
 		{
 			using (MemoryStream mstream = new MemoryStream(image))
+			using (Bitmap read = new Bitmap(mstream))
 			{
-				Image img = new Bitmap(mstream);
+				Image img = new Bitmap(read);
 				WallPaper = img;
 			}
 		}

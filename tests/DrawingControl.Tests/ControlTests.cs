@@ -229,6 +229,24 @@ public class ControlTests
 	}
 
 	[Fact]
+	public void DrawingWithoutAWallPaperSavesRestoresAndRenders()
+	{
+		Form form = new Form();
+		DrawingToolControl source = new DrawingToolControl();
+		source.ShapeTools.Add(Host.Tool(typeof(Circle)));
+		form.Controls.Add(source);
+		form.Show();
+		Host.Click(source, MouseButtons.Left, 20, 20);
+		byte[] data = source.SerializeShapes();
+		Assert.NotEmpty(source.SerializeImage());
+
+		DrawingToolControl target = Host.Show(Host.Tool(typeof(Circle)));
+		target.DeserializeShapes(data);
+		Assert.Null(target.WallPaper);
+		Assert.Equal(new Point(20, 20), Host.Shapes(target)[0].Center);
+	}
+
+	[Fact]
 	public void UnreadableDrawingIsLoggedAndThrown()
 	{
 		DrawingToolControl control = Host.Show(Host.Tool(typeof(Circle)));
