@@ -218,6 +218,7 @@ namespace DrawingControlFinal
 				ctrl = flowLayoutPanel1.Controls[i];
 				((RadioButton)(ctrl)).CheckedChanged -= new System.EventHandler(this.rb_CheckedChanged);
 				ctrl.Dispose();
+				((RadioButton)(ctrl)).Image.Dispose();
 			}
 			List<Control> listControlsRemove = new List<Control>();
 			foreach (Control ctrlRemove in flowLayoutPanel1.Controls)
@@ -228,6 +229,7 @@ namespace DrawingControlFinal
 			foreach (Control ctrl2Remove in listControlsRemove)
 			{
 				ctrl2Remove.Dispose();
+				((RadioButton)ctrl2Remove).Image.Dispose();
 			}
 			//create radio buttons
 			for (int i = 0; i < this.ShapeTools.Count; i++)
@@ -244,6 +246,7 @@ namespace DrawingControlFinal
 					RadioButton rb = new RadioButton();
 					rb.TabStop = false;
 					rb.Text = ShapeTools[i].ToolName;
+					rb.Tag = i;
 					rb.Font = this.LegendFont;
 					int pad = Convert.ToInt32(g.MeasureString(" ", rb.Font).Width * 1.5);
 					rb.Margin = new Padding(pad, 2, pad, 2);
@@ -357,7 +360,7 @@ namespace DrawingControlFinal
 			{
 				if (flowLayoutPanel1.Controls[i].Equals(Sender))
 				{
-					ActiveShapeTool = i;
+					ActiveShapeTool = (int)flowLayoutPanel1.Controls[i].Tag;
 				}
 			}
 		}
@@ -850,8 +853,8 @@ namespace DrawingControlFinal
 					}
 					else
 					{
-						Width = (int)formatter.Deserialize(mstream);
-						Height = (int)formatter.Deserialize(mstream);
+						Width = awidth;
+						Height = aheight;
 					}
 					//The stored data may hold the picture box dimensions followed by the drawing tools,
 					//or only the drawing tools.
@@ -933,10 +936,13 @@ namespace DrawingControlFinal
 			}
 
 			DrawLegend2(surface);
+			surface.Dispose();
+			ia.Dispose();
 
 			using (System.IO.MemoryStream mstream = new System.IO.MemoryStream())
 			{
 				drawingImage.Save(mstream, imgFormat);
+				drawingImage.Dispose();
 				prevImageData = mstream.ToArray();
 				if (ItemCount == 0)
 				{

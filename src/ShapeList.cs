@@ -169,7 +169,7 @@ namespace DrawingControlFinal
 			}
 			else
 			{
-				// Forward removal shifts the next item onto index i, which is then skipped; a
+				// Forward removal shifts the next item onto index i, so i steps back to test it; a
 				// selected line ends the loop after its stroke is removed.
 				for (int i = 0; i < list.Count; i++)
 				{
@@ -182,7 +182,7 @@ namespace DrawingControlFinal
 							break;
 						}
 						else
-							list.Remove(list[i]);
+							list.RemoveAt(i--);
 					}
 				}
 			}

@@ -67,7 +67,7 @@ namespace DrawingControlFinal
 		}
 		public bool IsSynchronized
 		{
-			get{ return true; }
+			get{ return false; }
 			set{}
 		}
 		// ### IEnumerable Implementation
@@ -78,8 +78,7 @@ namespace DrawingControlFinal
 		// ### Implementation of IList for easier data binding
 		public int Add(object value)
 		{
-			// Values that are not ShapeTool are silently ignored, yet the current count is still
-			// returned.
+			// Values that are not ShapeTool are silently ignored, and -1 is returned for them.
 			if (value is ShapeTool)
 			{
 				list.Add((ShapeTool)value);
@@ -89,8 +88,7 @@ namespace DrawingControlFinal
 					ShapeToolAdded(this, null);
 				}
 			}
-			// Returns the count after adding, which is one more than the index of the new item.
-			return list.Count;
+			return value is ShapeTool ? list.Count - 1 : -1;
 		}
 		/// <summary>
 		/// The field: target keeps event subscribers out of the serialized data.
