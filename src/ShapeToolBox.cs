@@ -87,8 +87,9 @@ namespace DrawingControlFinal
 				{
 					ShapeToolAdded(this, null);
 				}
+				return list.Count - 1;
 			}
-			return value is ShapeTool ? list.Count - 1 : -1;
+			return -1;
 		}
 		/// <summary>
 		/// The field: target keeps event subscribers out of the serialized data.
