@@ -329,27 +329,27 @@ namespace DrawingControlFinal
 
 
 
-		private void DrawLegend2(Graphics g)
+		private void DrawLegend(Graphics g)
 		{
 			SolidBrush textBrush = new SolidBrush(Color.Black);
 			int textHeight = Convert.ToInt32(g.MeasureString("Q", mLegendFont).Height);
 			int lineNumber = 1;
-			int height = 0;
-			int width = 3;
+			int textWidth = 0;
+			int left = 3;
 			foreach (Control ctrl in flowLayoutPanel1.Controls)
 			{
 				RadioButton rb = (RadioButton)ctrl;
-				height = Convert.ToInt32(g.MeasureString(rb.Text, rb.Font).Width);
+				textWidth = Convert.ToInt32(g.MeasureString(rb.Text, rb.Font).Width);
 
-				if (width + height + rb.Image.Width + 10 > g.VisibleClipBounds.Width)
+				if (left + textWidth + rb.Image.Width + 10 > g.VisibleClipBounds.Width)
 				{
 					++lineNumber;
-					width = 3;
+					left = 3;
 				}
 
-				g.DrawString(rb.Text, rb.Font, textBrush, new Point(width, textHeight * lineNumber + flowLayoutPanel1.Top));
-				g.DrawImage(rb.Image, new Point(width + height, textHeight * lineNumber + flowLayoutPanel1.Top));
-				width = width + height + rb.Image.Width + 10;
+				g.DrawString(rb.Text, rb.Font, textBrush, new Point(left, textHeight * lineNumber + flowLayoutPanel1.Top));
+				g.DrawImage(rb.Image, new Point(left + textWidth, textHeight * lineNumber + flowLayoutPanel1.Top));
+				left = left + textWidth + rb.Image.Width + 10;
 			}
 			textBrush.Dispose();
 		}
@@ -935,7 +935,7 @@ namespace DrawingControlFinal
 				shapes[shapeIndex].Paint(surface);
 			}
 
-			DrawLegend2(surface);
+			DrawLegend(surface);
 			surface.Dispose();
 			ia.Dispose();
 
