@@ -783,23 +783,23 @@ namespace DrawingControlFinal
 		public void DeserializeShapes(byte[] shapeData)
 		{
 			byte[] oldshapeData = SerializeShapes();
-			bool blnsEqual = false;
+			bool blnDataChanged = false;
 			if (oldshapeData != null && oldshapeData.Length == shapeData.Length)
 			{
 				for (int i = 0; i < oldshapeData.Length; i++)
 				{
 					if (oldshapeData[i] != shapeData[i])
 					{
-						blnsEqual = true;
+						blnDataChanged = true;
 						break;
 					}
 				}
 			}
 			else
 			{
-				blnsEqual = true;
+				blnDataChanged = true;
 			}
-			if (blnsEqual == false)
+			if (blnDataChanged == false)
 			{
 				return;
 			}
