@@ -201,8 +201,6 @@ namespace DrawingControlFinal
 
 		private void frm_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			Form frm = (Form)sender;
-			object frmRes = frm.DialogResult;
 			e.Cancel = true;
 		}
 
@@ -920,7 +918,6 @@ namespace DrawingControlFinal
 			SolidBrush backgroundBrush = new SolidBrush(System.Drawing.Color.White);
 			surface.FillRectangle(backgroundBrush, 0, 0, drawingImage.Width, drawingImage.Height);
 			backgroundBrush.Dispose();
-			ImageAttributes ia = new ImageAttributes();
 			surface.CompositingQuality = CompositingQuality.HighSpeed;
 			surface.SmoothingMode = SmoothingMode.HighSpeed;
 			//draw image
@@ -937,7 +934,6 @@ namespace DrawingControlFinal
 
 			DrawLegend(surface);
 			surface.Dispose();
-			ia.Dispose();
 
 			using (System.IO.MemoryStream mstream = new System.IO.MemoryStream())
 			{
