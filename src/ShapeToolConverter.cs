@@ -58,53 +58,31 @@ namespace DrawingControlFinal
                 // name holding "Square" resolves to Square.
                 if (((string)value).Contains("Square") )
                 {
-
-                    // The instance exists only to read its runtime type; its colour, position and
-                    // size are never used.
-                    Square Square = new Square(System.Drawing.Color.Yellow, new System.Drawing.Point(25, 25), new System.Drawing.Size(20,20));
-
-                    return Square.GetType();
+                    return typeof(Square);
                 }
                 else if ((string)value == "Circle" )
                 {
-                    Circle Circle = new Circle(System.Drawing.Color.Yellow, new System.Drawing.Point(25, 25), new System.Drawing.Size(20, 20));
-
-                    return Circle.GetType();
+                    return typeof(Circle);
                 }
                 else if ((string)value == "Triangle" )
                 {
-                    Triangle Triangle = new Triangle(System.Drawing.Color.Yellow, new System.Drawing.Point(25, 25), new System.Drawing.Size(20, 20));
-
-                    return Triangle.GetType();
+                    return typeof(Triangle);
                 }
                 else if ((string)value == "Cross" )
                 {
-                    Cross Cross = new Cross(System.Drawing.Color.Gray, new System.Drawing.Point(25, 25), new System.Drawing.Size(20, 20));
-
-                    return Cross.GetType();
+                    return typeof(Cross);
                 }
                 else if ((string)value == "Line" )
                 {
-                    // A zero-length line at the origin is enough, since only the type is returned.
-                    Line Line = new Line(System.Drawing.Color.Pink,0, new System.Drawing.Point(0,0), new System.Drawing.Point(0, 0),0);
-
-                    return Line.GetType();
+                    return typeof(Line);
                 }
                 else if ((string)value == "CustomIcon")
                 {
-                    // A null icon and zero size are accepted here because the object is discarded
-                    // once its type is read.
-                    System.Drawing.Icon i = null;
-                    CustomIcon custom = new CustomIcon(i,new System.Drawing.Point(0,0), new System.Drawing.Size(0,0));
-
-                    return custom.GetType();
+                    return typeof(CustomIcon);
                 }
                 else if ((string)value == "TextDrawing")
                 {
-
-                    TextDrawing text = new TextDrawing("", System.Drawing.Color.Black, new System.Drawing.Point(0,0), new System.Drawing.Size(0,0));
-
-                    return text.GetType();
+                    return typeof(TextDrawing);
                 }
                 else
                 {
@@ -116,10 +94,7 @@ namespace DrawingControlFinal
             {
                 // Non-string input always yields the Square type, so CanConvertFrom returning true
                 // for every source type never throws here.
-                Square drawingSquare = new Square(System.Drawing.Color.Yellow, new System.Drawing.Point(25, 25), new System.Drawing.Size(20, 20));
-                return drawingSquare.GetType();
-
-
+                return typeof(Square);
             }
         }
 
