@@ -153,7 +153,7 @@ namespace DrawingControlFinal
 		}
 		public virtual void Resize(System.Drawing.Point newEdge, ShapeEdge edge)
 		{
-			bool verticalSizing = edge == ShapeEdge.top || edge == ShapeEdge.bottom ? true : false;
+			bool verticalSizing = edge == ShapeEdge.top || edge == ShapeEdge.bottom;
 			// use largest value
 			int oldDimension = 0;
 			if (verticalSizing)

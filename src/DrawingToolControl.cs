@@ -842,7 +842,7 @@ namespace DrawingControlFinal
 					int awidth = (int)formatter.Deserialize(mstream);
 					int aheight = (int)formatter.Deserialize(mstream);
 
-					if ((awidth) > Width || (aheight) > Height)
+					if (awidth > Width || aheight > Height)
 					{
 						AutoSize = false;
 						AutoSizeMode = AutoSizeMode.GrowOnly;

@@ -22,7 +22,7 @@ namespace DrawingControlFinal
 			mSize = new System.Drawing.Size(Width, Width);
 			// The centre is the segment midpoint using integer division, e.g. from (0,0) to (5,7)
 			// it is (2,3).
-			this.mCenter = new System.Drawing.Point(Convert.ToInt32((startPoint.X + endPoint.X) / 2), Convert.ToInt32((startPoint.Y + endPoint.Y) / 2));
+			this.mCenter = new System.Drawing.Point((startPoint.X + endPoint.X) / 2, (startPoint.Y + endPoint.Y) / 2);
 			this.mStartPoint = startPoint;
 			this.mEndPoint = endPoint;
 			mID = randID;
